@@ -8,7 +8,6 @@ if ! command -v pg_ctlcluster >/dev/null; then
     apt-get update && apt-get install -y postgresql
 fi
 service postgresql start
-until pg_isready -q -h 127.0.0.1; do sleep 1; done
 su postgres -c "psql -q -c \"ALTER ROLE postgres PASSWORD 'postgres'\""
 su postgres -c "psql -lqt" | cut -d '|' -f 1 | grep -qw drug || su postgres -c "createdb drug"
 PGPASSWORD=postgres PGOPTIONS="-c client_min_messages=warning" psql -q -h 127.0.0.1 -U postgres -d drug -v ON_ERROR_STOP=1 \
