@@ -15,13 +15,13 @@ namespace Common
         {
             using (SqlConnection connection = new SqlConnection(ConnectionString_User))
 	        {
-                SqlCommand userommand = new SqlCommand(
+                SqlCommand command = new SqlCommand(
                 "SELECT * FROM Users WHERE userName = @Username AND password = @Password", connection);
-            userommand.Parameters.AddWithValue("@Username", username);
-            userommand.Parameters.AddWithValue("@Password", password);
+            command.Parameters.AddWithValue("@Username", username);
+            command.Parameters.AddWithValue("@Password", password);
 
             connection.Open();
-            SqlDataReader reader = userommand.ExecuteReader();
+            SqlDataReader reader = command.ExecuteReader();
 
             if (reader.Read())
             {
@@ -45,12 +45,12 @@ namespace Common
         {
             using (SqlConnection connection = new SqlConnection(ConnectionString_User))
             {
-                SqlCommand userommand = new SqlCommand(
+                SqlCommand command = new SqlCommand(
                 "SELECT * FROM Users WHERE userName = @Username", connection);
-                userommand.Parameters.AddWithValue("@Username", username);
+                command.Parameters.AddWithValue("@Username", username);
 
                 connection.Open();
-                SqlDataReader reader = userommand.ExecuteReader();
+                SqlDataReader reader = command.ExecuteReader();
 
                 if (reader.Read())
                 {
@@ -73,12 +73,12 @@ namespace Common
         {
             using (SqlConnection connection = new SqlConnection(ConnectionString_drug))
             {
-                SqlCommand userommand = new SqlCommand(
+                SqlCommand command = new SqlCommand(
                 "select * from CompanyBase where UserId=@UserId", connection);
-                userommand.Parameters.AddWithValue("@UserId", userid);
+                command.Parameters.AddWithValue("@UserId", userid);
 
                 connection.Open();
-                SqlDataReader reader = userommand.ExecuteReader();
+                SqlDataReader reader = command.ExecuteReader();
 
                 if (reader.Read())
                 {
