@@ -103,7 +103,7 @@ namespace Common
             List<OrderDetailModel> orders = new List<OrderDetailModel>();
             int totalCount = 0;
 
-            using (SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString_drug"].ConnectionString))
+            using (SqlConnection connection = new SqlConnection(ConnectionString_drug))
             {
                 SqlCommand command = new SqlCommand(@"
     SELECT 
