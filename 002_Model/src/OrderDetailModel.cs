@@ -18,7 +18,7 @@ namespace Model
         public string OrderNo { get; set; }
 
         /// <summary>
-        /// 产品userid
+        /// 数量
         /// </summary>
         public int No { get; set; }
 
